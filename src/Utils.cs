@@ -1,0 +1,50 @@
+using UnityEngine;
+
+public class Utils{
+	public  Utils() {}
+
+	/* Utils Functions */
+	/*  Assuming 800x480 */
+	public static float getX(float valX) {
+		// Maps a coordinate from an 800-wide layout to the screen: 400 on a 1280-wide screen gives
+		// 640.
+		float perValue = ((float)valX / (float)800) * 100;
+
+		return (perValue / (float)100) * Screen.width;
+	}
+	
+	public static float getY(float valY) {
+		// Same against a height of 480: 240 on a 720-high screen gives 360.
+		float perValue = ((float)valY / (float)480) * 100;
+
+		return (perValue / (float)100) * Screen.height;
+	}
+
+
+	/// <summary>
+	/// Gives the same result as getX.
+	/// </summary>
+	public static float percX(float valX){
+		float perValue = ((float)valX / (float)800) * 100;
+		
+		return (perValue / (float)100) * Screen.width;
+		
+		
+	}
+	
+	public static float percY(float valY){
+		float perValue = ((float)valY / (float)480) * 100;
+		
+		return (perValue / (float)100) * Screen.height;
+	}
+
+
+	public bool isBackKeyPressed() {
+		return Input.GetKeyDown (KeyCode.Escape);
+
+
+	}
+
+	
+
+}
