@@ -12,12 +12,9 @@ public class MainButtons : MonoBehaviour {
 	
 	}
 
-	/// <summary>
-	/// This handler has no body, so a button wired to it does nothing.
-	/// </summary>
 	public void Btn_Play()
 	{
-
+		Application.LoadLevel(Application.loadedLevel+1);
 	}
 
 }
