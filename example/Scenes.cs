@@ -1,4 +1,6 @@
+using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// Does the scene files' part: builds, with the project's own components, the objects each scene
@@ -7,6 +9,7 @@ using UnityEngine;
 public static class Scenes {
 
 	public const int levelSelection = 2;
+	public const int level = 3;
 
 	// Where a point in front of the main camera (at the origin, facing +z) lies on the screen.
 	public static Vector3 ScreenPoint (GameObject target) {
@@ -20,6 +23,23 @@ public static class Scenes {
 		made.transform.parent = parent;
 		made.transform.position = position;
 		return made;
+	}
+
+	// Gives each unset GameObject or TextMesh field of the script an object named after it.
+	static void Wire (Component script) {
+		foreach (FieldInfo field in script.GetType ().GetFields ()) {
+			if (field.GetValue (script) == null && field.FieldType == typeof (GameObject)) {
+				field.SetValue (script, Make (field.Name, script.transform, new Vector3 ()));
+			} else if (field.GetValue (script) == null && field.FieldType == typeof (TextMesh)) {
+				field.SetValue (script, Make (field.Name, script.transform, new Vector3 ()).AddComponent<TextMesh> ());
+			}
+		}
+	}
+
+	static void Button (string name, GameObject dialogue, System.Action click) {
+		GameObject button = Make (name, dialogue.transform, new Vector3 ());
+		button.AddComponent<Button> ().onClick.AddListener (click);
+		button.SetActive (true);
 	}
 
 	public static GameObject MainCamera () {
@@ -49,5 +69,61 @@ public static class Scenes {
 		selection.loading = Make ("Loading", screen.transform, new Vector3 ());
 		screen.SetActive (true);
 		return selection;
+	}
+
+	// The parking level: the camera with GameSetup, the car, its controls and the parking zone.
+	public static GameSetup Level () {
+		GameObject camera = MainCamera ();
+		camera.AddComponent<SmoothFollow> ();
+		GameSetup setup = camera.AddComponent<GameSetup> ();
+		Wire (setup);
+		setup.maxTime = 120;
+		setup.GamePlayBtn = new[] { Make ("btn_Pause", camera.transform, new Vector3 ()) };
+		setup.carTextures = new[] { new Texture { name = "red" }, new Texture { name = "blue" } };
+		setup.carMaterial = new Material ();
+		Button ("btn_Play", setup.missionStatementDialogue, setup.btn_Play);
+		Button ("btn_next", setup.successDialogue, setup.btn_next);
+
+		GameObject gamePlay = Make ("GamePlay", null, new Vector3 ());
+		gamePlay.AddComponent<AudioSource> ();
+		CarGamePlay cars = setup.carPlayScript = gamePlay.AddComponent<CarGamePlay> ();
+		cars.carControls = setup.carControls;
+		cars.joysticks = setup.joySticks;
+		cars.flyBtn = setup.switchControlBn;
+		Wire (cars);
+		cars.joyStickLeft.AddComponent<EasyJoystick> ();
+		cars.joyStickRight.AddComponent<EasyJoystick> ();
+		cars.gearSlider = Make ("GearSlider", gamePlay.transform, new Vector3 ()).AddComponent<Slider> ();
+		cars.Nitrouses = new[] { Make ("Nitrous", gamePlay.transform, new Vector3 ()) };
+		cars.Nitrouses[0].AddComponent<ParticleSystem> ();
+		cars.carIcons = new[] { Make ("CarIcon", gamePlay.transform, new Vector3 ()) };
+		GameObject car = Make ("Car", null, new Vector3 ());
+		car.tag = "car";
+		car.AddComponent<Rigidbody> ().constraints = RigidbodyConstraints.FreezeAll;
+		car.AddComponent<VehicleControl> ();
+		car.AddComponent<VehicleGUI> ();
+		car.AddComponent<VehicleDamage> ();
+		car.AddComponent<CarDamage> ();
+		car.AddComponent<BoxCollider> ();
+		Make ("carFinal", car.transform, new Vector3 ()).AddComponent<Animation> ()["flying"].length = 2;
+		cars.car = new[] { car };
+
+		GameObject zone = Make ("ParkingZone", null, new Vector3 (0, 0, 20));
+		zone.AddComponent<AudioSource> ();
+		CarDetection detection = zone.AddComponent<CarDetection> ();
+		detection.carPlayScript = cars;
+		detection.parkingText = Make ("ParkingText", zone.transform, new Vector3 ()).AddComponent<TextMesh> ();
+		detection.GamePlayObjects = new[] { gamePlay, setup.carControls };
+		Make ("Parkingref", zone.transform, new Vector3 (0.5f, 0, 21)).transform.eulerAngles = new Vector3 (0, 90, 0);
+		cars.destination = new[] { zone };
+
+		detection.CivilianHelper = Make ("CivilianHelper", null, new Vector3 (3, 0, 21));
+		detection.CivilianHelper.AddComponent<Animation> ();
+		MoveTowards helper = detection.CivilianHelper.AddComponent<MoveTowards> ();
+		helper.targertArray = new[] { Make ("Waypoint", null, new Vector3 (3, 0, 25)).transform, Make ("Waypoint", null, new Vector3 (1, 0, 25)).transform };
+		foreach (GameObject made in new[] { camera, gamePlay, car, zone }) {
+			made.SetActive (true);
+		}
+		return setup;
 	}
 }

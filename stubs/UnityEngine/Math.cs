@@ -101,7 +101,7 @@ namespace UnityEngine {
 
 		static float Degrees (double radians) {
 			float degrees = (float)(radians * 180 / Math.PI);
-			return degrees < 0 ? degrees + 360 : degrees;
+			return degrees < 0 ? degrees + 360 : Math.Abs (degrees);
 		}
 
 		public static Quaternion LookRotation (Vector3 forward) {
