@@ -71,6 +71,19 @@ public static class Scenes {
 		return selection;
 	}
 
+	static GameObject Car (string name, Vector3 position) {
+		GameObject car = Make (name, null, position);
+		car.tag = "car";
+		car.AddComponent<Rigidbody> ().constraints = RigidbodyConstraints.FreezeAll;
+		car.AddComponent<VehicleControl> ();
+		car.AddComponent<VehicleGUI> ();
+		car.AddComponent<VehicleDamage> ();
+		car.AddComponent<CarDamage> ();
+		car.AddComponent<BoxCollider> ();
+		Make ("carFinal", car.transform, position).AddComponent<Animation> ()["flying"].length = 2;
+		return car;
+	}
+
 	// The parking level: the camera with GameSetup, the car, its controls and the parking zone.
 	public static GameSetup Level () {
 		GameObject camera = MainCamera ();
@@ -96,17 +109,8 @@ public static class Scenes {
 		cars.gearSlider = Make ("GearSlider", gamePlay.transform, new Vector3 ()).AddComponent<Slider> ();
 		cars.Nitrouses = new[] { Make ("Nitrous", gamePlay.transform, new Vector3 ()) };
 		cars.Nitrouses[0].AddComponent<ParticleSystem> ();
-		cars.carIcons = new[] { Make ("CarIcon", gamePlay.transform, new Vector3 ()) };
-		GameObject car = Make ("Car", null, new Vector3 ());
-		car.tag = "car";
-		car.AddComponent<Rigidbody> ().constraints = RigidbodyConstraints.FreezeAll;
-		car.AddComponent<VehicleControl> ();
-		car.AddComponent<VehicleGUI> ();
-		car.AddComponent<VehicleDamage> ();
-		car.AddComponent<CarDamage> ();
-		car.AddComponent<BoxCollider> ();
-		Make ("carFinal", car.transform, new Vector3 ()).AddComponent<Animation> ()["flying"].length = 2;
-		cars.car = new[] { car };
+		cars.carIcons = new[] { Make ("CarIcon", gamePlay.transform, new Vector3 ()), Make ("CarIcon2", gamePlay.transform, new Vector3 ()) };
+		cars.car = new[] { Car ("Car", new Vector3 ()), Car ("Car2", new Vector3 (5, 0, 0)) };
 
 		GameObject zone = Make ("ParkingZone", null, new Vector3 (0, 0, 20));
 		zone.AddComponent<AudioSource> ();
@@ -115,13 +119,13 @@ public static class Scenes {
 		detection.parkingText = Make ("ParkingText", zone.transform, new Vector3 ()).AddComponent<TextMesh> ();
 		detection.GamePlayObjects = new[] { gamePlay, setup.carControls };
 		Make ("Parkingref", zone.transform, new Vector3 (0.5f, 0, 21)).transform.eulerAngles = new Vector3 (0, 90, 0);
-		cars.destination = new[] { zone };
+		cars.destination = new[] { zone, Make ("Destination2", null, new Vector3 (5, 0, 20)) };
 
 		detection.CivilianHelper = Make ("CivilianHelper", null, new Vector3 (3, 0, 21));
 		detection.CivilianHelper.AddComponent<Animation> ();
 		MoveTowards helper = detection.CivilianHelper.AddComponent<MoveTowards> ();
 		helper.targertArray = new[] { Make ("Waypoint", null, new Vector3 (3, 0, 25)).transform, Make ("Waypoint", null, new Vector3 (1, 0, 25)).transform };
-		foreach (GameObject made in new[] { camera, gamePlay, car, zone }) {
+		foreach (GameObject made in new[] { camera, gamePlay, cars.car[0], cars.car[1], zone }) {
 			made.SetActive (true);
 		}
 		return setup;

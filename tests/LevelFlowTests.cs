@@ -14,7 +14,7 @@ public class LevelFlowTests {
 		return setup;
 	}
 
-	static GameSetup Playing (int level) {
+	internal static GameSetup Playing (int level) {
 		GameSetup setup = Level (level);
 		setup.btn_Play ();
 		Engine.Frame (frame);
