@@ -26,7 +26,7 @@ public static class Scenes {
 	}
 
 	// Gives each unset GameObject or TextMesh field of the script an object named after it.
-	static void Wire (Component script) {
+	public static void Wire (Component script) {
 		foreach (FieldInfo field in script.GetType ().GetFields ()) {
 			if (field.GetValue (script) == null && field.FieldType == typeof (GameObject)) {
 				field.SetValue (script, Make (field.Name, script.transform, new Vector3 ()));
