@@ -7,7 +7,7 @@ using System.IO;
 public class JSON_Interstitials : MonoBehaviour {
     private static string JsonContent=string.Empty;
    
-    private string url ="https://ads.example/local_ads.json";
+    public string url ="https://ads.example/local_ads.json";
     public GameObject cg;
     public Transform parentInterstitial;
        public UnityEngine.UI.Button prefabInterstitialButton;
@@ -88,7 +88,6 @@ public class JSON_Interstitials : MonoBehaviour {
     {
         JsonData jsonvale = JsonMapper.ToObject(jsonString);
         count = jsonvale["interstitial"].Count;
-        if (initializedInterstitials == false)
         {
             for (int i = 0; i < jsonvale["interstitial"].Count; i++)
             {
