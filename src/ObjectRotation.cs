@@ -25,9 +25,7 @@ public class ObjectRotation : MonoBehaviour {
 		}
 
 		if(y==true){
-			// transform.rotation.x and z are quaternion components, not angles, so they add small
-			// extra turns on those axes.
-			transform.Rotate (transform.rotation.x, speed * Time.deltaTime, transform.rotation.z);
+			transform.Rotate (0, speed * Time.deltaTime, 0);
 		}
 		if(z==true){
 			transform.Rotate (0, 0, speed  * Time.deltaTime);
