@@ -57,14 +57,11 @@ namespace UnityEngine {
 
 	public class Collider : Behaviour { }
 
-	// An axis-aligned box of size times the object's own scale, around its position plus center.
+	// A unit box scaled by the object's own scale, axis-aligned around its position.
 	public class BoxCollider : Collider {
-		public Vector3 center;
-		public Vector3 size = new Vector3 (1, 1, 1);
-
 		internal bool Hit (Ray ray, out float distance) {
-			Vector3 middle = transform.position + center, scale = transform.localScale;
-			Vector3 half = new Vector3 (Math.Abs (size.x * scale.x), Math.Abs (size.y * scale.y), Math.Abs (size.z * scale.z)) / 2;
+			Vector3 middle = transform.position, scale = transform.localScale;
+			Vector3 half = new Vector3 (Math.Abs (scale.x), Math.Abs (scale.y), Math.Abs (scale.z)) / 2;
 			float near = 0, far = float.MaxValue;
 			for (int axis = 0; axis < 3; axis++) {
 				float from = ray.origin[axis], step = ray.direction[axis], low = middle[axis] - half[axis], high = middle[axis] + half[axis];
@@ -187,10 +184,9 @@ namespace UnityEngine {
 
 	public class Sprite : Object {
 		public Texture2D texture;
-		public Rect rect;
 
 		public static Sprite Create (Texture2D texture, Rect rect, Vector2 pivot) {
-			return new Sprite { texture = texture, rect = rect };
+			return new Sprite { texture = texture };
 		}
 	}
 

@@ -22,7 +22,7 @@ namespace UnityEngine {
 			this.z = z;
 		}
 
-		public float magnitude { get { return (float)Math.Sqrt (x * x + y * y + z * z); } }
+		internal float magnitude { get { return (float)Math.Sqrt (x * x + y * y + z * z); } }
 
 		internal float this[int axis] { get { return axis == 0 ? x : axis == 1 ? y : z; } }
 
@@ -53,14 +53,14 @@ namespace UnityEngine {
 	public struct Quaternion {
 		public float x, y, z, w;
 
-		public Quaternion (float x, float y, float z, float w) {
+		internal Quaternion (float x, float y, float z, float w) {
 			this.x = x;
 			this.y = y;
 			this.z = z;
 			this.w = w;
 		}
 
-		public static Quaternion identity { get { return new Quaternion (0, 0, 0, 1); } }
+		internal static Quaternion identity { get { return new Quaternion (0, 0, 0, 1); } }
 
 		public static Quaternion operator * (Quaternion a, Quaternion b) {
 			return new Quaternion (

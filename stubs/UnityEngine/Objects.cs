@@ -216,7 +216,7 @@ namespace UnityEngine {
 		internal List<Transform> children = new List<Transform> ();
 		Transform parentTransform;
 		public Vector3 localPosition;
-		public Quaternion localRotation = Quaternion.identity;
+		internal Quaternion localRotation = Quaternion.identity;
 		public Vector3 localScale = new Vector3 (1, 1, 1);
 
 		public Transform parent {
