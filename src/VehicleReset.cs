@@ -2,8 +2,8 @@ using UnityEngine;
 
 public class VehicleReset : MonoBehaviour {
 
-	private Vector3 initialPosition; // the vehicle initial position
-	private Vector3 initialRotation; // the vehicle initial rotation
+	private Vector3[] initialPosition; // the listed objects' initial positions
+	private Vector3[] initialRotation; // the listed objects' initial rotations
 	
 	public bool vehicleReset = false; // toggle for enabling or disabling on screen reset button
 	public GameObject [] ResetGameObjects; // GameObject
@@ -13,8 +13,8 @@ public class VehicleReset : MonoBehaviour {
 		// The start pose is captured only if vehicleReset is set at Start.
 		if(vehicleReset)
 		{
-			initialPosition = transform.position;
-			initialRotation = transform.eulerAngles;
+			initialPosition = System.Array.ConvertAll(ResetGameObjects, o => o.transform.position);
+			initialRotation = System.Array.ConvertAll(ResetGameObjects, o => o.transform.eulerAngles);
 		}
 	}
 	
@@ -47,12 +47,12 @@ public class VehicleReset : MonoBehaviour {
 	void Reset()
 	{
 		transform.FindChild("Smoke").gameObject.SetActive(false);
-		// move the vehicle to the initial position
-		foreach(GameObject ReGameObject in ResetGameObjects)
+		// move each listed object to its initial position
+		for(int i = 0; i < ResetGameObjects.Length; i++)
 		{
-			// Every listed object is moved to this vehicle's start pose, not its own.
-			ReGameObject.transform.position = initialPosition;
-			ReGameObject.transform.eulerAngles = initialRotation;
+			GameObject ReGameObject = ResetGameObjects[i];
+			ReGameObject.transform.position = initialPosition[i];
+			ReGameObject.transform.eulerAngles = initialRotation[i];
 			ReGameObject.GetComponent<Rigidbody>().isKinematic=false;
 		}
 	}

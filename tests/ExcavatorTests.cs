@@ -132,7 +132,7 @@ public class ExcavatorTests {
 			Engine.Frame (frame);
 		}
 		Assert.False (reset.transform.FindChild ("Smoke").gameObject.activeSelf || reset.ResetGameObjects[1].GetComponent<Rigidbody> ().isKinematic);
-		Assert.Equal ("(1.0, 0.0, 2.0)", reset.ResetGameObjects[1].transform.position.ToString ());
+		Assert.Equal ("(0.0, 0.0, 0.0)", reset.ResetGameObjects[1].transform.position.ToString ());
 		Assert.Equal ("(1.0, 0.0, 2.0)", reset.transform.position.ToString ());
 	}
 
