@@ -129,7 +129,7 @@ public class JSON_Interstitials : MonoBehaviour {
                         if (cachePath != null)
                             File.WriteAllBytes(cachePath, bytes);
                     }
-                    imageContainer.instance.interstitials.Add(Sprite.Create((parseads.image), new Rect(0f, 0f, (float)(parseads.image.width), (float)(parseads.image.height)), new Vector2(0f, 0f)));
+                    imageContainer.instance.interstitials.Add(Sprite.Create(parseads.image, new Rect(0f, 0f, parseads.image.width, parseads.image.height), new Vector2(0f, 0f)));
                     Debug.Log("Image Containder has reached"+imageContainer.instance.interstitials.Count);
 
                 }

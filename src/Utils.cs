@@ -8,16 +8,16 @@ public class Utils{
 	public static float getX(float valX) {
 		// Maps a coordinate from an 800-wide layout to the screen: 400 on a 1280-wide screen gives
 		// 640.
-		float perValue = ((float)valX / (float)800) * 100;
+		float perValue = (valX / 800) * 100;
 
-		return (perValue / (float)100) * Screen.width;
+		return (perValue / 100) * Screen.width;
 	}
 	
 	public static float getY(float valY) {
 		// Same against a height of 480: 240 on a 720-high screen gives 360.
-		float perValue = ((float)valY / (float)480) * 100;
+		float perValue = (valY / 480) * 100;
 
-		return (perValue / (float)100) * Screen.height;
+		return (perValue / 100) * Screen.height;
 	}
 
 
@@ -25,17 +25,17 @@ public class Utils{
 	/// Gives the same result as getX.
 	/// </summary>
 	public static float percX(float valX){
-		float perValue = ((float)valX / (float)800) * 100;
+		float perValue = (valX / 800) * 100;
 		
-		return (perValue / (float)100) * Screen.width;
+		return (perValue / 100) * Screen.width;
 		
 		
 	}
 	
 	public static float percY(float valY){
-		float perValue = ((float)valY / (float)480) * 100;
+		float perValue = (valY / 480) * 100;
 		
-		return (perValue / (float)100) * Screen.height;
+		return (perValue / 100) * Screen.height;
 	}
 
 
