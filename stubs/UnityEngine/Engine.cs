@@ -12,7 +12,7 @@ namespace UnityEngine {
 		// Builds a scene's objects when Application.LoadLevel loads its index.
 		public static Dictionary<int, Action> scenes = new Dictionary<int, Action> ();
 		internal static List<Coroutine> coroutines = new List<Coroutine> ();
-		internal static List<Tuple<MonoBehaviour, string, float>> invokes = new List<Tuple<MonoBehaviour, string, float>> ();
+		internal static List<(MonoBehaviour owner, string method, float time)> invokes = new List<(MonoBehaviour owner, string method, float time)> ();
 		internal static int? levelToLoad;
 		static int frame;
 
@@ -34,10 +34,10 @@ namespace UnityEngine {
 				}
 			}
 			foreach (var invoke in invokes.ToArray ()) {
-				if (invoke.Item3 <= Time.time) {
+				if (invoke.time <= Time.time) {
 					invokes.Remove (invoke);
-					if (!invoke.Item1.destroyed) {
-						invoke.Item1.Call (invoke.Item2);
+					if (!invoke.owner.destroyed) {
+						invoke.owner.Call (invoke.method);
 					}
 				}
 			}

@@ -203,7 +203,7 @@ namespace UnityEngine {
 		}
 
 		public void Invoke (string methodName, float time) {
-			Engine.invokes.Add (Tuple.Create (this, methodName, Time.time + time));
+			Engine.invokes.Add ((this, methodName, Time.time + time));
 		}
 
 		public static void print (object message) {
